@@ -1,0 +1,42 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using System.Runtime.Serialization;
+
+namespace CReader.Reader
+{
+    /// <summary>
+    /// The name and namespace are fixed so the XML contract stays the same if the class is renamed
+    /// or moved.
+    /// </summary>
+    [DataContract(Name = "BookMetadata", Namespace = "http://schemas.datacontract.org/2004/07/CReader.Reader")]
+    class BookMetadata
+    {
+        [DataMember]
+        public BookmarkCollection Bookmarks { get; set; }
+        [DataMember]
+        public JumpHistory JumpHistory { get; set; }
+        [DataMember]
+        public DateTime LastAccess { get; set; }
+
+        /// <summary>
+        /// Serialized under the name m_record, so renaming the field changes the contract.
+        /// </summary>
+        [DataMember]
+        public BookmarkItem m_record;
+
+        public static BookMetadata LoadKey(string fileName){
+            return null;
+        }
+
+        public static void RemoveKey(string fileName)
+        {
+        }
+
+        public void SaveKey(string fileName)
+        {
+        }
+    }
+}
