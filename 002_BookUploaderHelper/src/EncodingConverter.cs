@@ -33,11 +33,12 @@ namespace BookUploader.Helper
             byte[] FileHead = Reader.ReadBytes(3);
             Reader = null;
             if (FileHead.Length == 0) MyException.RaiseException("Error: The input file is too short");
+            // A shorter head is padded with zeros, and no BOM holds a zero byte.
+            Array.Resize(ref FileHead, 3);
             // All three BOM checks start with 0xEF or higher, so lower first bytes go straight to
             // the default.
             if (FileHead[0] >= 0xEF)
             {
-                // Reading index 1 or 2 of a one- or two-byte file throws IndexOutOfRangeException.
                 if (FileHead[0] == 0xEF && FileHead[1] == 0xBB && FileHead[2] == 0xBF)
                     return Encoding.GetEncoding("utf-8");
                 else if (FileHead[0] == 0xFE && FileHead[1] == 0xFF)

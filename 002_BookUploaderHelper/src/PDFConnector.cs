@@ -36,7 +36,7 @@ namespace BookUploader.Helper
             get
             {
                 if (!AppExists())
-                    ThrowException(ApplicationName + "is not installed or is installed from MarketPlace");
+                    ThrowException(ApplicationName + " is not installed or is installed from MarketPlace");
                 return _RemoteApp;
             }
         }
