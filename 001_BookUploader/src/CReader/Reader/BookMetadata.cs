@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
@@ -27,16 +28,28 @@ namespace CReader.Reader
         [DataMember]
         public BookmarkItem m_record;
 
+        /// <summary>
+        /// CReader's settings, as CReaderConnectorBak.LoadIsolatedStorageSettings returned them.
+        /// </summary>
+        public static IDictionary<string, object> Settings { get; set; }
+
         public static BookMetadata LoadKey(string fileName){
-            return null;
+            object metadata = null;
+            if (Settings != null)
+            {
+                Settings.TryGetValue(fileName, out metadata);
+            }
+            return metadata as BookMetadata;
         }
 
         public static void RemoveKey(string fileName)
         {
+            Settings.Remove(fileName);
         }
 
         public void SaveKey(string fileName)
         {
+            Settings[fileName] = this;
         }
     }
 }
