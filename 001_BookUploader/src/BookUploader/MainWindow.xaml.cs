@@ -26,10 +26,10 @@ namespace BookUploader
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            _Device = new WindowsPhoneDevice();
-            _Device.Connect();
             try
             {
+                _Device = new WindowsPhoneDevice();
+                _Device.Connect();
                 BookMetadata.Settings = new CReaderConnectorBak(_Device).LoadIsolatedStorageSettings();
                 ListBooks();
                 PdfList.ItemsSource = new PDFConnector(_Device).GetItemList();
