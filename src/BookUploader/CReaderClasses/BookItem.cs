@@ -29,27 +29,27 @@ namespace BookUploader.CReaderClasses {
         {
             add
             {
-                PropertyChangedEventHandler handler2;
-                PropertyChangedEventHandler propertyChanged = this.m_PropertyChanged;
+                PropertyChangedEventHandler expected;
+                PropertyChangedEventHandler current = this.m_PropertyChanged;
                 do
                 {
-                    handler2 = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, handler3, handler2);
+                    expected = current;
+                    PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, updated, expected);
                 }
-                while (propertyChanged != handler2);
+                while (current != expected);
             }
             remove
             {
-                PropertyChangedEventHandler handler2;
-                PropertyChangedEventHandler propertyChanged = this.m_PropertyChanged;
+                PropertyChangedEventHandler expected;
+                PropertyChangedEventHandler current = this.m_PropertyChanged;
                 do
                 {
-                    handler2 = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, handler3, handler2);
+                    expected = current;
+                    PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, updated, expected);
                 }
-                while (propertyChanged != handler2);
+                while (current != expected);
             }
         }
         public BookItem(string fileName){
@@ -156,14 +156,13 @@ namespace BookUploader.CReaderClasses {
         {
             get
             {
-                double num = 0.0;
                 BookMetadata metadata = Metadata;
                 if (metadata != null)
                 {
                     return metadata.m_record.Percent;
                 }
                 // 0.0 when there is no metadata.
-                return num;
+                return 0.0;
             }
             set
             {
